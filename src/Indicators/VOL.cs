@@ -41,4 +41,15 @@ namespace NinjaTrader.NinjaScript.Indicators
 			Value[0] = Instrument.MasterInstrument.InstrumentType == Cbi.InstrumentType.Cryptocurrency ? Core.Globals.ToCryptocurrencyVolume((long)Volume[0]) : Volume[0];
 		}
 	}
+
+	public partial class Indicator
+	{
+		/// <summary>
+		/// The caller's own VOL, run on the caller's bars.
+		/// </summary>
+		public VOL VOL()
+		{
+			return Hosted<VOL>();
+		}
+	}
 }
