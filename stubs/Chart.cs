@@ -12,7 +12,7 @@ namespace NinjaTrader.NinjaScript
 	{
 		private readonly Instrument instrument;
 		private readonly int minutes;
-		private readonly List<Bar> bars = new List<Bar>();
+		private readonly Bars bars = new Bars();
 
 		public Chart(InstrumentType instrumentType, int minutes)
 		{
@@ -48,7 +48,7 @@ namespace NinjaTrader.NinjaScript
 
 		/// <summary>
 		/// Builds bars from the trades, each stamped with its closing time, and feeds them to the script,
-		/// in history and from realtimeFrom on in realtime.
+		/// in history and from realtimeFrom on in realtime, where each trade also reaches OnMarketData.
 		/// </summary>
 		public void Play(Indicator script, IEnumerable<MarketDataEventArgs> trades, DateTime realtimeFrom)
 		{
@@ -78,7 +78,8 @@ namespace NinjaTrader.NinjaScript
 					script.BarsArray[1].Add(tick);
 					script.BarUpdate(1, script.BarsArray[1].Count - 1, true);
 				}
-				script.MarketData(trade);
+				if (script.State == State.Realtime)
+					script.MarketData(trade);
 			}
 			if (bars.Count > 0 && script.Calculate == Calculate.OnBarClose)
 				script.BarUpdate(0, bars.Count - 1, true);

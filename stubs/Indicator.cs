@@ -21,13 +21,14 @@ namespace NinjaTrader.NinjaScript.Indicators
 		/// </summary>
 		public Indicator()
 		{
-			BarsArray		= new List<List<Bar>>();
+			BarsArray		= new List<Bars>();
 			CurrentBars		= new List<int>();
 			Values			= new List<Series<double>>();
 			BarBrushes		= new Series<Brush>(() => CurrentBars[0]);
 			Time			= new Series<DateTime>(() => CurrentBar, bar => BarsArray[BarsInProgress][bar].Time);
 			High			= new Series<double>(() => CurrentBar, bar => BarsArray[BarsInProgress][bar].High);
 			Low				= new Series<double>(() => CurrentBar, bar => BarsArray[BarsInProgress][bar].Low);
+			Close			= new Series<double>(() => CurrentBar, bar => BarsArray[BarsInProgress][bar].Close);
 			Volume			= new Series<double>(() => CurrentBar, bar => BarsArray[BarsInProgress][bar].Volume);
 			Plots			= new List<string>();
 			Lines			= new List<string>();
@@ -50,7 +51,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 
 		public State State { get; private set; }
 		public Instrument Instrument { get; private set; }
-		public List<List<Bar>> BarsArray { get; private set; }
+		public List<Bars> BarsArray { get; private set; }
 		public List<int> CurrentBars { get; private set; }
 		public int CurrentBar { get { return CurrentBars[BarsInProgress]; } }
 		public int BarsInProgress { get; private set; }
@@ -58,6 +59,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		public Series<DateTime> Time { get; private set; }
 		public Series<double> High { get; private set; }
 		public Series<double> Low { get; private set; }
+		public Series<double> Close { get; private set; }
 		public Series<double> Volume { get; private set; }
 		public List<Series<double>> Values { get; private set; }
 		public Series<double> Value { get { return Values[0]; } }
@@ -112,7 +114,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		/// </summary>
 		protected void AddDataSeries(BarsPeriodType periodType, int value)
 		{
-			BarsArray.Add(new List<Bar>());
+			BarsArray.Add(new Bars());
 			CurrentBars.Add(-1);
 		}
 
@@ -140,7 +142,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 			OnStateChange();
 		}
 
-		internal void Attach(Instrument instrument, List<Bar> bars)
+		internal void Attach(Instrument instrument, Bars bars)
 		{
 			Instrument = instrument;
 			BarsArray.Add(bars);
@@ -161,7 +163,8 @@ namespace NinjaTrader.NinjaScript.Indicators
 		}
 
 		/// <summary>
-		/// The caller's own instance of T, made on the first call on the caller's bars and instrument.
+		/// The caller's own instance of T, made on the first call on the caller's bars, its added series and
+		/// instrument.
 		/// </summary>
 		private T Hosted<T>(Action<T> setup = null) where T : Indicator, new()
 		{
@@ -173,6 +176,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 					setup(created);
 				created.host = this;
 				created.Attach(Instrument, BarsArray[0]);
+				created.BarsArray.AddRange(BarsArray.GetRange(1, BarsArray.Count - 1));
 				created.Enter(State.Configure);
 				created.Enter(State.DataLoaded);
 				hostedScripts.Add(typeof(T), script = created);

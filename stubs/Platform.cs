@@ -236,4 +236,20 @@ namespace NinjaTrader.NinjaScript
 		public double Close { get { return Trades[Trades.Count - 1].Price; } }
 		public long Volume { get { return Trades.Sum(trade => trade.Volume); } }
 	}
+
+	/// <summary>
+	/// One series' bars; a tick bar's bid and ask are those its trade met.
+	/// </summary>
+	public class Bars : List<Bar>
+	{
+		public double GetAsk(int index)
+		{
+			return this[index].Trades[0].Ask;
+		}
+
+		public double GetBid(int index)
+		{
+			return this[index].Trades[0].Bid;
+		}
+	}
 }

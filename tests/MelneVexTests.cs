@@ -49,8 +49,9 @@ namespace Scripts.Tests
 		[Fact]
 		public void HighAndExtremeVolumeBarsArePainted()
 		{
-			// At bar 16 the average reaches back to bar 2, before VOL is first called at bar 10.
-			MelneVex script = Run(new MelneVex(), VolTests.Trades(0, Enumerable.Repeat(100L, 16).Concat(new long[] { 600, 2000, 100 }).ToArray()));
+			// At bar 16 the average reaches back to bar 2, before VOL is first called at bar 10; the
+			// current bar counts once in it.
+			MelneVex script = Run(new MelneVex(), VolTests.Trades(0, Enumerable.Repeat(100L, 16).Concat(new long[] { 240, 600, 100 }).ToArray()));
 
 			Brush[] expected = Enumerable.Repeat<Brush>(null, 16).Concat(new[] { Brushes.Blue, Brushes.Maroon, null }).ToArray();
 			Assert.Equal(expected, Enumerable.Range(0, 19).Select(script.BarBrushes.GetValueAt));
@@ -75,8 +76,8 @@ namespace Scripts.Tests
 		[Fact]
 		public void ZoneDeltaColoursTheBox()
 		{
-			// In history the script's own tallies count bid-side volume positive.
-			foreach (Tuple<int, string, Brush> zone in new[] { Tuple.Create(-1, "3100", Brushes.Green), Tuple.Create(1, "-3100", Brushes.Red), Tuple.Create(0, "0", Brushes.Tan) })
+			// In history the script's own tallies of the 1-tick series count ask-side volume positive.
+			foreach (Tuple<int, string, Brush> zone in new[] { Tuple.Create(-1, "-3100", Brushes.Red), Tuple.Create(1, "3100", Brushes.Green), Tuple.Create(0, "0", Brushes.Tan) })
 			{
 				MelneVex script = Run(new MelneVex(), AfterQuietBars(zone.Item1, 2000, 1500, 1500, 100));
 				Assert.Equal(zone.Item2, ((Text)script.DrawObjects["DeltaIs20"]).DisplayText);

@@ -98,10 +98,9 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
                         }
                         else if (bHighVolumeActivated)
                         {
-                            // Outside realtime the tick tallies from OnMarketData are used;
-                            // bid-side volume counts positive and ask-side negative, the reverse
-                            // of how the box colour is named below.
-                            lVolumeDelta = lVolumeDelta + lBidDelta - lAskDelta;
+                            // Outside realtime the tallies of the 1-tick series are used;
+                            // ask-side volume counts positive and bid-side negative, as in realtime.
+                            lVolumeDelta = lVolumeDelta + lAskDelta - lBidDelta;
                         }
 
                         // rectangle volume bar
@@ -167,9 +166,9 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
                 {
                     return;
                 }
-                // Index 0 is added again here on top of the starting value, so the current bar
-                // counts twice: 16 values divided by 15.
-                for (int i = 0; i < 15; i++)
+                // The starting value is index 0, so the loop adds indexes 1 to 14: 15 values
+                // divided by 15.
+                for (int i = 1; i < 15; i++)
                 {
                     MyVol = MyVol + VOL()[i];
                 }
@@ -245,6 +244,20 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
                         nHighVolumeBarsCount = (nHighVolumeBarsCount + 1);
                         bHighVolumeActivated = true;
                     }
+                }
+            }
+            else if (BarsInProgress == 1)
+            {
+                // Keeps the order-flow indicator's 1-tick series in step, and tallies each tick by the
+                // bid and ask it traded against.
+                cumulativeDelta.Update(cumulativeDelta.BarsArray[1].Count - 1, 1);
+                if (Close[0] >= BarsArray[1].GetAsk(CurrentBar))
+                {
+                    lAskDelta = lAskDelta + (long)Volume[0];
+                }
+                else if (Close[0] <= BarsArray[1].GetBid(CurrentBar))
+                {
+                    lBidDelta = lBidDelta + (long)Volume[0];
                 }
             }
 
