@@ -24,7 +24,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
         private DateTime tStartRectangleTime = DateTime.Now;
         private DateTime tEndRectangleTime = DateTime.Now;
         private DateTime tLastStartTime = DateTime.Now;
-        private int nCurrentBar;
+        private int nZoneStartBar;
         private Brush pBIDASKCOLOR = Brushes.Gray;
         private Gui.Tools.SimpleFont deltaFont = new Gui.Tools.SimpleFont("Arial", 10) { Size = 10, Bold = true };
         private long lVolumeDelta;
@@ -136,10 +136,10 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
                             {
                                 // The tag is keyed by the zone's first bar, so each zone gets one
                                 // rectangle that later draws replace rather than duplicate.
-                                Draw.Rectangle(this, "BarIs" + nCurrentBar.ToString(), false, tStartRectangleTime, dHighPriceOfBar, tEndRectangleTime, dLowPriceOfBar, pBIDASKCOLOR, pBIDASKCOLOR, nVolumeBoxOpacity);
+                                Draw.Rectangle(this, "BarIs" + nZoneStartBar.ToString(), false, tStartRectangleTime, dHighPriceOfBar, tEndRectangleTime, dLowPriceOfBar, pBIDASKCOLOR, pBIDASKCOLOR, nVolumeBoxOpacity);
 
                             }
-                            Draw.Text(this, "DeltaIs" + nCurrentBar.ToString(), false, lVolumeDelta.ToString(), tStartRectangleTime,(dHighPriceOfBar + dLowPriceOfBar) / 2, 0, Brushes.White, deltaFont, TextAlignment.Center, Brushes.Transparent, Brushes.Transparent, 0);
+                            Draw.Text(this, "DeltaIs" + nZoneStartBar.ToString(), false, lVolumeDelta.ToString(), tStartRectangleTime,(dHighPriceOfBar + dLowPriceOfBar) / 2, 0, Brushes.White, deltaFont, TextAlignment.Center, Brushes.Transparent, Brushes.Transparent, 0);
 
                         }
 
@@ -197,11 +197,11 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
                         {
 
                             tStartRectangleTime = Time[0];
-                            // nCurrentBar changes only when a new start time is seen, keeping the
+                            // nZoneStartBar changes only when a new start time is seen, keeping the
                             // drawing tags stable for one zone.
                             if (tStartRectangleTime != tLastStartTime)
                             {
-                                nCurrentBar = CurrentBar;
+                                nZoneStartBar = CurrentBar;
 
                             }
 
@@ -235,7 +235,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
                             tStartRectangleTime = Time[0];
                             if (tStartRectangleTime != tLastStartTime)
                             {
-                                nCurrentBar = CurrentBar;
+                                nZoneStartBar = CurrentBar;
 
                             }
 
